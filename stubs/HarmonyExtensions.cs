@@ -1,0 +1,13 @@
+// Stand-in for HarmonyX's Harmony.PatchAll(Type), which Lib.Harmony lacks.
+using System;
+
+namespace HarmonyLib
+{
+    public static class HarmonyExtensions
+    {
+        public static void PatchAll(this Harmony harmony, Type type)
+        {
+            harmony.CreateClassProcessor(type).Patch();
+        }
+    }
+}
