@@ -66,9 +66,9 @@ namespace TameCommands
         [HarmonyPostfix]
         private static void TameableAwake(Tameable __instance)
         {
-            // The Unity Object cast makes the check catch destroyed components too, not just a C#
+            // Unity's overloaded == makes the check catch destroyed components too, not just a C#
             // null reference.
-            if (!_enabled.Value || (UnityEngine.Object)__instance == (UnityEngine.Object)null)
+            if (!_enabled.Value || __instance == null)
             {
                 return;
             }
@@ -93,8 +93,7 @@ namespace TameCommands
         [HarmonyPostfix]
         private static void HoverPostfix(Tameable __instance, ref string __result)
         {
-            if (!_enabled.Value || !_showHint.Value ||
-                (UnityEngine.Object)__instance == (UnityEngine.Object)null)
+            if (!_enabled.Value || !_showHint.Value || __instance == null)
             {
                 return;
             }
@@ -116,7 +115,7 @@ namespace TameCommands
 
         private static string PrefabName(GameObject go)
         {
-            if ((UnityEngine.Object)go == (UnityEngine.Object)null)
+            if (go == null)
             {
                 return string.Empty;
             }
