@@ -45,13 +45,13 @@ namespace TameCommands
             // The set is rebuilt from the setting once per Awake; editing the setting later does
             // not change it until the next load.
             Excluded.Clear();
-            foreach (string e in (_excludePrefabs.Value ?? "").Split(','))
+            foreach (string entry in (_excludePrefabs.Value ?? "").Split(','))
             {
-                string c = e.Trim();
+                string prefab = entry.Trim();
                 // Blank entries, such as from "Hen,,Boar" or an empty setting, are dropped.
-                if (c.Length > 0)
+                if (prefab.Length > 0)
                 {
-                    Excluded.Add(c);
+                    Excluded.Add(prefab);
                 }
             }
 
